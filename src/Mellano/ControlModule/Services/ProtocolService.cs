@@ -1,0 +1,103 @@
+using Mellano.ControlModule.Services.Protocol;
+using Mellano.VSAX3.Contract.Xml.Schema;
+using Mellano.VSAX3.BL.Xsl;
+using System;
+using System.IO;
+using System.Xml.Xsl;
+
+namespace Mellano.ControlModule.Services
+{
+    public static class ProtocolService
+    {
+		public static void WriteProtocolToFile(IVResult result, string path, string inputname, string sXmlType)
+		{
+			// The output file name comes from the ProtocolPattern resource with the input name
+			// filled in. An existing file of that name is overwritten.
+			string text = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolPattern, inputname);
+			string path2 = Path.Combine(path, text);
+			using (MemoryStream memoryStream = VProtocolGenerator.CreateVProtocolFrom(result, inputname, System.Text.Encoding.UTF8, sXmlType))
+			{
+				using (FileStream fileStream = new FileStream(path2, FileMode.Create, FileAccess.Write))
+				{
+					memoryStream.CopyTo(fileStream);
+				}
+			}
+		}
+		/// <summary>
+		/// Same as the overload above, but the report holds a single error entry built from the
+		/// given message text.
+		/// </summary>
+		public static void WriteProtocolToFile(string result, string path, string inputname, string sXmlType)
+		{
+			string text = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolPattern, inputname);
+			string path2 = Path.Combine(path, text);
+			using (MemoryStream memoryStream = VProtocolGenerator.CreateVProtocolFrom(result, inputname, System.Text.Encoding.UTF8, sXmlType))
+			{
+				using (FileStream fileStream = new FileStream(path2, FileMode.Create, FileAccess.Write))
+				{
+					memoryStream.CopyTo(fileStream);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Builds the XML report, runs it through Content/Протокол.xsl next to the executable and
+		/// writes HTML. Returns the full path of the written file.
+		/// </summary>
+		public static string WriteProtocolToHTML(IVResult result, string path,string inputName, string sXmlType)
+        {
+            // The input name is transliterated before it goes into the HTML file name, while the
+            // XML report file keeps the name as given.
+            string text = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolHTMLPattern, Translit.TranslitFileName(inputName));
+            string path2 = Path.Combine(path, text);
+            MemoryStream _stream2 = new MemoryStream();
+            using (MemoryStream xslFileStream = new MemoryStream(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Content/Протокол.xsl"))))
+            {
+                using (MemoryStream vProtocolStream = VProtocolGenerator.CreateVProtocolFrom(result, inputName, System.Text.Encoding.UTF8, sXmlType))
+                {
+                    _stream2 = TransformService.Transform(vProtocolStream, xslFileStream, new XsltSettings());
+                }
+            }
+            // The transform result is rewound before copying, otherwise CopyTo would start at its
+            // end and write nothing.
+            _stream2.Position = 0;
+            using (FileStream fileStream = new FileStream(path2, FileMode.Create, FileAccess.Write))
+            {
+                _stream2.CopyTo(fileStream);
+            }
+
+            return path2;
+        }
+
+        /// <summary>
+        /// Here result is the path of an already written XML report. That file is deleted once the
+        /// HTML has been written.
+        /// </summary>
+        public static string WriteProtocolToHTML(string result, string path,string inputName,string xslName)
+        {
+            string text = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolHTMLPattern, Translit.TranslitFileName(inputName));
+            string path2 = Path.Combine(path, text);
+            MemoryStream _stream2 = new MemoryStream();
+            using (MemoryStream xslFileStream = new MemoryStream(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xslName ))))
+            {
+                using (MemoryStream vProtocolStream = new MemoryStream(File.ReadAllBytes(result)))
+                {
+                    _stream2 = TransformService.Transform(vProtocolStream, xslFileStream, new XsltSettings());
+                }
+            }
+            _stream2.Position = 0;
+            using (FileStream fileStream = new FileStream(path2, FileMode.Create, FileAccess.Write))
+            {
+                _stream2.CopyTo(fileStream);
+            }
+            // The source report is removed only after the HTML file is complete, so a failed
+            // transform leaves it in place.
+            if (File.Exists(result))
+            {
+                File.Delete(result);
+            }
+
+            return path2;
+        }
+    }
+}
