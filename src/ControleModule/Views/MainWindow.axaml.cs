@@ -24,7 +24,6 @@ using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
 using Avalonia.Threading;
 using KeyGenerator;
-using MessageBox.Avalonia.Enums;
 using MsBox.Avalonia;
 using MsBox.Avalonia.Base;
 using MsBox.Avalonia.Dto;
@@ -106,7 +105,7 @@ namespace ControleModule.Views
                 ButtonResult messageResult = await MessageBoxManager
                 .GetMessageBoxStandard("Внимание", "Программа не зарегистрирована! \n" +
                 "  Пожалуйста приобретите программу и активируйте её! \n Вы готовы ввести ключ активации?",
-                ButtonEnum.YesNo, MsBox.Avalonia.Enums.Icon.Info, WindowStartupLocation.CenterScreen).ShowAsync();
+                ButtonEnum.YesNo, MsBox.Avalonia.Enums.Icon.Info, windowStartupLocation: WindowStartupLocation.CenterScreen).ShowAsync();
 
                 if (messageResult == ButtonResult.Yes)
                 {
@@ -160,7 +159,7 @@ namespace ControleModule.Views
         private async Task MessageBoxShowAsync(string title, string message)
         {
             var messageBoxStandardWindow = MessageBoxManager
-                .GetMessageBoxStandard(title, message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Info, WindowStartupLocation.CenterScreen);
+                .GetMessageBoxStandard(title, message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Info, windowStartupLocation: WindowStartupLocation.CenterScreen);
 
             await messageBoxStandardWindow.ShowAsync();
         }
@@ -364,7 +363,7 @@ namespace ControleModule.Views
             {
                 FormInvokeService.BackgroundThreadMessageBox(
                     string.Format(Mellano.ControlModule.Properties.Resources.ValidationErrorMessagePattern, xml, exception.Message),
-                    Mellano.ControlModule.Properties.Resources.ApplicationErrorHeader, MessageBox.Avalonia.Enums.ButtonEnum.Ok,
+                    Mellano.ControlModule.Properties.Resources.ApplicationErrorHeader, MsBox.Avalonia.Enums.ButtonEnum.Ok,
                     MsBox.Avalonia.Enums.Icon.Error);
                 global::Avalonia.Threading.Dispatcher.UIThread.Invoke(() =>
                 {
@@ -498,7 +497,7 @@ namespace ControleModule.Views
             {
                 ((TextBox)textBox).Text = oldValue;
                 MessageBoxManager
-                .GetMessageBoxStandard("Ошибка", ex.Message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, WindowStartupLocation.CenterScreen).ShowAsync();
+                .GetMessageBoxStandard("Ошибка", ex.Message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen).ShowAsync();
             }
             catch
             {
@@ -719,7 +718,7 @@ namespace ControleModule.Views
             catch (FormatException ex)
             {
                 MessageBoxManager
-                .GetMessageBoxStandard("Ошибка", ex.Message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, WindowStartupLocation.CenterScreen).ShowAsync();
+                .GetMessageBoxStandard("Ошибка", ex.Message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen).ShowAsync();
                 TextBox4ChooseTestXsd.Text = "";
             }
             catch

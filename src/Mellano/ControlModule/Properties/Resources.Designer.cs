@@ -218,7 +218,7 @@ namespace Mellano.ControlModule.Properties {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Протокол проверки}\par\b EXE Version:{\b0 {0}}\par }\pard\par\b DLL Version:{\b0 {1}}\par }\pard\par\b XSD Used:{\b0 {2}}\par }\pard\par\b Check Started:{\b0 {3}} Elapsed:{4}.
+        ///   Ищет локализованную строку, похожую на Protocol_{0}.html.
         /// </summary>
         internal static string ProtocolHTMLPattern {
             get {
@@ -227,11 +227,7 @@ namespace Mellano.ControlModule.Properties {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Протокол проверки
-        ///EXE Version: {0}
-        ///DLL Version: {1}
-        ///XSD Used : {2}
-        ///Check Started: {3} Elapsed:{4}.
+        ///   Ищет локализованную строку, похожую на Protocol_{0}.xml.
         /// </summary>
         internal static string ProtocolPattern {
             get {
@@ -336,7 +332,7 @@ namespace Mellano.ControlModule.Properties {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Ошибка {0} in {1} : неверное значение - {2}, допустимо - {3}.
+        ///   Ищет локализованную строку, похожую на Ошибка при проверке файла {0}: {1}.
         /// </summary>
         internal static string ValidationErrorMessagePattern {
             get {

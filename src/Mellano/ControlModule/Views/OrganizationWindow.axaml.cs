@@ -59,7 +59,7 @@ public partial class OrganizationWindow : Window
         {
             var msgEmptyForm =
                 MessageBoxManager.GetMessageBoxStandard("Просьба!", "Пожалуйста, заполните название организации, ИНН и номер договора.\r\n",
-                    ButtonEnum.Ok, Icon.Error, WindowStartupLocation.CenterScreen);
+                    ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen);
             var resultEmptyForm = msgEmptyForm.ShowAsync();
         }
         else
@@ -75,8 +75,8 @@ public partial class OrganizationWindow : Window
             {
                 var companyEname =
                     MessageBoxManager.GetMessageBoxStandard("Просьба!",
-                        "Пожалуйста, укажите верое название организации.\r\n", ButtonEnum.Ok, Icon.Error,
-                        WindowStartupLocation.CenterScreen);
+                        "Пожалуйста, укажите верое название организации.\r\n", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error,
+                        windowStartupLocation: WindowStartupLocation.CenterScreen);
                 var companyResult = companyEname.ShowAsync();
                 return;
             }
@@ -89,8 +89,8 @@ public partial class OrganizationWindow : Window
             {
                 var innError =
                     MessageBoxManager.GetMessageBoxStandard("Просьба!",
-                        "Пожалуйста, укажите верный ИНН.\r\n", ButtonEnum.Ok, Icon.Error,
-                        WindowStartupLocation.CenterScreen);
+                        "Пожалуйста, укажите верный ИНН.\r\n", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error,
+                        windowStartupLocation: WindowStartupLocation.CenterScreen);
                 var innResult = innError.ShowAsync();
                 return;
             }
@@ -103,8 +103,8 @@ public partial class OrganizationWindow : Window
             {
                 var dogEname =
                     MessageBoxManager.GetMessageBoxStandard("Просьба!",
-                        "Пожалуйста, укажите верный номер договора.\r\n", ButtonEnum.Ok, Icon.Error,
-                        WindowStartupLocation.CenterScreen);
+                        "Пожалуйста, укажите верный номер договора.\r\n", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error,
+                        windowStartupLocation: WindowStartupLocation.CenterScreen);
                 var dogResult = dogEname.ShowAsync();
                 return;
             }

@@ -1,0 +1,31 @@
+namespace Mellano.ControlModule.Properties {
+    
+    
+    /// <summary>
+    ///   The organisation's details as JSON, kept between starts in the user's settings.
+    /// </summary>
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.0.0.0")]
+    internal sealed partial class OrgSettings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static OrgSettings defaultInstance = ((OrgSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new OrgSettings())));
+        
+        public static OrgSettings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Organization {
+            get {
+                return ((string)(this["Organization"]));
+            }
+            set {
+                this["Organization"] = value;
+            }
+        }
+    }
+}

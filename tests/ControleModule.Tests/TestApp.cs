@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.ApplicationLifetimes;
+using Avalonia.Headless;
+using Avalonia.LogicalTree;
+using Avalonia.Threading;
+using ControleModule;
+using ControleModule.Tests;
+using Mellano.ControlModule.Properties;
+
+[assembly: AvaloniaTestApplication(typeof(TestApp))]
+
+namespace ControleModule.Tests
+{
+    /// <summary>The program's App on the headless platform, with what the tests share.</summary>
+    public static class TestApp
+    {
+        /// <summary>Every window opened since the start, message boxes included.</summary>
+        public static readonly List<Window> Opened = new List<Window>();
+
+        public static AppBuilder BuildAvaloniaApp()
+        {
+            // The update check at every MainWindow start goes to a closed port of this machine.
+            UpdateSettings.Default["VersionFileUri"] = "http://127.0.0.1:9/MKVersion.xml";
+            Window.WindowOpenedEvent.AddClassHandler<Window>((w, e) => Opened.Add(w));
+            // Message boxes ask for a desktop lifetime; it is never started here.
+            // The headless session sets no lifetime of its own; the builder's is filled in before the
+            // App is made.
+            return AppBuilder.Configure<App>()
+                .UseHeadless(new AvaloniaHeadlessPlatformOptions())
+                .AfterPlatformServicesSetup(b => typeof(AppBuilder).GetField("_lifetime", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(b, new ClassicDesktopStyleApplicationLifetime()));
+        }
+
+        /// <summary>Runs the UI thread's jobs until the condition holds or 10 s pass.</summary>
+        public static bool Pump(Func<bool> condition)
+        {
+            var end = DateTime.Now.AddSeconds(10);
+            while (!condition())
+            {
+                if (DateTime.Now > end) return false;
+                Dispatcher.UIThread.RunJobs();
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        /// <summary>The texts shown in the windows opened after the given count.</summary>
+        public static IEnumerable<string> TextsOpenedSince(int count) =>
+            Opened.Skip(count).SelectMany(w => w.GetLogicalDescendants().OfType<TextBlock>()).Select(t => t.Text ?? "");
+    }
+}
