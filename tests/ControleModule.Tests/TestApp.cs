@@ -7,11 +7,13 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Headless;
-using Avalonia.LogicalTree;
 using Avalonia.Threading;
 using ControleModule;
 using ControleModule.Tests;
 using Mellano.ControlModule.Properties;
+using MsBox.Avalonia.Controls;
+using MsBox.Avalonia.Enums;
+using MsBox.Avalonia.ViewModels;
 
 [assembly: AvaloniaTestApplication(typeof(TestApp))]
 
@@ -50,8 +52,20 @@ namespace ControleModule.Tests
             return true;
         }
 
-        /// <summary>The texts shown in the windows opened after the given count.</summary>
-        public static IEnumerable<string> TextsOpenedSince(int count) =>
-            Opened.Skip(count).SelectMany(w => w.GetLogicalDescendants().OfType<TextBlock>()).Select(t => t.Text ?? "");
+        /// <summary>The message boxes opened after the first count windows.</summary>
+        public static IEnumerable<Window> BoxesOpenedSince(int count) =>
+            Opened.Skip(count).Where(w => w.DataContext is AbstractMsBoxViewModel);
+
+        /// <summary>The texts of the message boxes opened after the first count windows.</summary>
+        public static IEnumerable<string> MessagesOpenedSince(int count) =>
+            BoxesOpenedSince(count).Select(w => ((AbstractMsBoxViewModel)w.DataContext).ContentMessage);
+
+        /// <summary>Answers a message box as its button would.</summary>
+        public static void Answer(Window box, ButtonResult result)
+        {
+            var view = (MsBoxStandardView)box.Content;
+            view.SetButtonResult(result);
+            view.Close();
+        }
     }
 }
