@@ -6,6 +6,7 @@ using System.Threading;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
+using Avalonia.Controls.Platform;
 using Avalonia.Headless;
 using Avalonia.Threading;
 using ControleModule;
@@ -16,6 +17,8 @@ using MsBox.Avalonia.Enums;
 using MsBox.Avalonia.ViewModels;
 
 [assembly: AvaloniaTestApplication(typeof(TestApp))]
+// The tests share the settings, the catalogue and the picker's answer.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ControleModule.Tests
 {
@@ -36,7 +39,8 @@ namespace ControleModule.Tests
             return AppBuilder.Configure<App>()
                 .UseHeadless(new AvaloniaHeadlessPlatformOptions())
                 .AfterPlatformServicesSetup(b => typeof(AppBuilder).GetField("_lifetime", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .SetValue(b, new ClassicDesktopStyleApplicationLifetime()));
+                    .SetValue(b, new ClassicDesktopStyleApplicationLifetime()))
+                .AfterSetup(b => AvaloniaLocator.CurrentMutable.Bind<IStorageProviderFactory>().ToConstant(new Picker()));
         }
 
         /// <summary>Runs the UI thread's jobs until the condition holds or 10 s pass.</summary>

@@ -559,9 +559,9 @@ namespace ControleModule.Views
             {
                 return;
             }
-            // Appending a separator makes GetDirectoryName return the folder itself. For example,
+            // Appending the system's separator makes GetDirectoryName return the folder itself. For example,
             // "C:\\P" becomes "C:\\P\\", and that gives "C:\\P".
-            string directory = Path.GetDirectoryName(textBox4ChooseProtocol.Text + "\\");
+            string directory = Path.GetDirectoryName(textBox4ChooseProtocol.Text + Path.DirectorySeparatorChar);
 
             if (!System.IO.Directory.Exists(directory))
             {
@@ -691,11 +691,11 @@ namespace ControleModule.Views
                     throw new FormatException("Неверный формат файла.");
                 }
                 // The check compares the XML and XSD file names without folder and extension,
-                // splitting folders only on '\\'. A name without a dot, or no chosen XML yet,
+                // splitting folders on the system's separator. A name without a dot, or no chosen XML yet,
                 // throws here; the catch below then clears the XSD box.
-                string xmlFileName = xml.Substring(xml.LastIndexOf('\\') + 1);
+                string xmlFileName = xml.Substring(xml.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 xmlFileName = xmlFileName.Substring(0, xmlFileName.LastIndexOf('.'));
-                string xsdFileName = TextBox4ChooseTestXsd.Text.Substring(TextBox4ChooseTestXsd.Text.LastIndexOf('\\') + 1);
+                string xsdFileName = TextBox4ChooseTestXsd.Text.Substring(TextBox4ChooseTestXsd.Text.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 xsdFileName = xsdFileName.Substring(0, xsdFileName.LastIndexOf('.'));
                 string searchPrefixTemplate = xsdFileName;
                 int entries = 0;
