@@ -11,7 +11,7 @@
       <body>
         <h3>Протокол проверки</h3>
         <table border="1" cellspacing="0" cellpadding="3">
-          <tr><td>Программа</td><td><xsl:value-of select="@НаимПрог"/> <xsl:value-of select="@ВерсПрог"/></td></tr>
+          <tr><td>Программа</td><td><xsl:value-of select="@НаимПрог"/><xsl:text> </xsl:text><xsl:value-of select="@ВерсПрог"/></td></tr>
           <tr><td>Дата и время</td><td><xsl:value-of select="@ДатаВремя"/></td></tr>
           <tr><td>Файл</td><td><xsl:value-of select="@ИмяОбрабФайла"/></td></tr>
           <tr><td>Тип файла</td><td><xsl:value-of select="@ТипОбрабФайла"/></td></tr>
@@ -30,7 +30,7 @@
                 <td><xsl:value-of select="@КодОшибки"/></td>
                 <td><xsl:value-of select="@ПолОшЭл"/></td>
                 <td><xsl:value-of select="@ЗнЭлем"/></td>
-                <td><xsl:value-of select="@ИдДокНаим"/> <xsl:value-of select="@ИдДокЗнач"/></td>
+                <td><xsl:value-of select="@ИдДокНаим"/><xsl:text> </xsl:text><xsl:value-of select="@ИдДокЗнач"/></td>
                 <td><xsl:value-of select="ТекстОш"/></td>
               </tr>
             </xsl:for-each>

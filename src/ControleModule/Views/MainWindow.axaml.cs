@@ -339,6 +339,7 @@ namespace ControleModule.Views
                         protocol,
                         Path.GetFileNameWithoutExtension(xml),
                         label4Name.Text.ToString());
+                    AfterValidatingSettings();
                 });
                 return;
 
@@ -352,11 +353,12 @@ namespace ControleModule.Views
                         protocol,
                         xmlName,
                         label4Name.Text.ToString());
+                    AfterValidatingSettings();
                 });
                 
                 string uri = ProtocolService.WriteProtocolToHTML(Path.Combine(protocol, string.Format(Mellano.ControlModule.Properties.Resources.ProtocolPattern,
-                    Translit.TranslitFileName(xmlName))), protocol, xmlName, "Content/Протокол.xsl");
-                webBrowser4Protocol.Text = GetProtocolData(uri);
+                    xmlName)), protocol, xmlName, "Content/Протокол.xsl");
+                Dispatcher.UIThread.Invoke(() => webBrowser4Protocol.Text = GetProtocolData(uri));
 
             }
             catch (System.Exception exception)
@@ -369,7 +371,7 @@ namespace ControleModule.Views
                 {
                     button4PrintProtocol.IsEnabled = false;
                 });
-                webBrowser4Protocol.Text = null;
+                Dispatcher.UIThread.Invoke(() => webBrowser4Protocol.Text = null);
             }
             finally
             {
