@@ -69,6 +69,7 @@ namespace ControleModule.Views
             // Registers the legacy Windows code pages, which .NET Core lacks by default. This must
             // happen before any such encoding is read.
             System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            formBackgroundWorker.DoWork += formBackgroundWorker_DoWork;
             formBackgroundWorker.RunWorkerAsync();
             //form load
             textBox4ChooseProtocol.Text = Path.Combine(
@@ -609,7 +610,7 @@ namespace ControleModule.Views
         {
             try
             {
-                string URI = "https://data.nalog.ru/files/mk/MKVersion.xml";
+                string URI = Mellano.ControlModule.Properties.UpdateSettings.Default.VersionFileUri;
                 System.Xml.XmlDocument xml = new System.Xml.XmlDocument(); ;
                 xml.Load(URI);
                 Version fileVersion = new Version(xml.GetElementsByTagName("VSAX3")[0].InnerText); // Тут указываем в какой ноде указана версия
@@ -629,11 +630,11 @@ namespace ControleModule.Views
                         {
                             Dispatcher.UIThread.Invoke(() =>
                             {
-                            // Hiding has to run on the UI thread.
-                            Hide();
+                                // Hiding and the update window have to run on the UI thread.
+                                Hide();
+                                UpdateWindow updateWindow = new UpdateWindow(UpdateUri, UpdateMd5);
+                                updateWindow.Show();
                             });
-                            UpdateWindow updateWindow = new UpdateWindow(UpdateUri, UpdateMd5);
-                        updateWindow.Show();
                     }
                 }
             }
