@@ -562,8 +562,8 @@ namespace ControleModule.Views
             {
                 return;
             }
-            // Appending the system's separator makes GetDirectoryName return the folder itself. For example,
-            // "C:\\P" becomes "C:\\P\\", and that gives "C:\\P".
+            // Appending the system's separator makes GetDirectoryName return the folder itself. For
+            // example, "C:\\P" becomes "C:\\P\\", and that gives "C:\\P".
             string directory = Path.GetDirectoryName(textBox4ChooseProtocol.Text + Path.DirectorySeparatorChar);
 
             if (!System.IO.Directory.Exists(directory))
@@ -694,8 +694,8 @@ namespace ControleModule.Views
                     throw new FormatException("Неверный формат файла.");
                 }
                 // The check compares the XML and XSD file names without folder and extension,
-                // splitting folders on the system's separator. A name without a dot, or no chosen XML yet,
-                // throws here; the catch below then clears the XSD box.
+                // splitting folders on the system's separator. A name without a dot, or no chosen
+                // XML yet, throws here; the catch below then clears the XSD box.
                 string xmlFileName = xml.Substring(xml.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 xmlFileName = xmlFileName.Substring(0, xmlFileName.LastIndexOf('.'));
                 string xsdFileName = TextBox4ChooseTestXsd.Text.Substring(TextBox4ChooseTestXsd.Text.LastIndexOf(Path.DirectorySeparatorChar) + 1);
