@@ -33,9 +33,8 @@ namespace ControleModule.Tests
             // The update check at every MainWindow start goes to a closed port of this machine.
             UpdateSettings.Default["VersionFileUri"] = "http://127.0.0.1:9/MKVersion.xml";
             Window.WindowOpenedEvent.AddClassHandler<Window>((w, e) => Opened.Add(w));
-            // Message boxes ask for a desktop lifetime; it is never started here.
-            // The headless session sets no lifetime of its own; the builder's is filled in before the
-            // App is made.
+            // Message boxes ask for a desktop lifetime, which the headless session does not set: the
+            // builder's is filled in before the App is made, and never started.
             return AppBuilder.Configure<App>()
                 .UseHeadless(new AvaloniaHeadlessPlatformOptions())
                 .AfterPlatformServicesSetup(b => typeof(AppBuilder).GetField("_lifetime", BindingFlags.NonPublic | BindingFlags.Instance)
