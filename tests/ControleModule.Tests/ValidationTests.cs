@@ -26,6 +26,12 @@ namespace ControleModule.Tests
 
         private static readonly string Dir = Directory.CreateTempSubdirectory("validation").FullName;
 
+        static ValidationTests()
+        {
+            // The catalogue's schemas are in windows-1251.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         private static string Report(string name, string year, string sum)
         {
             string path = Path.Combine(Dir, name + ".xml");
@@ -36,7 +42,6 @@ namespace ControleModule.Tests
         /// <summary>Checks a report against the catalogue's schema bytes and writes both protocols, as the worker does.</summary>
         private static (XElement xml, string html) Check(string report, string folder)
         {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             string directories = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Resources.AppDataDir);
             string name = Path.GetFileNameWithoutExtension(report);
             IVResult result = ValidatingService.Validate(report, Encoding.GetEncoding(1251).GetBytes(Schema), EValidateType.VSAX3, 0, directories);
