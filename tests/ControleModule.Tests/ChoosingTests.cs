@@ -127,7 +127,7 @@ namespace ControleModule.Tests
             {
                 Click(window.button4OpenProtocolDir);
             }
-            catch (Win32Exception)
+            catch (Exception e) when (e.GetBaseException() is Win32Exception)
             {
                 // No program to open folders with on this machine.
             }
