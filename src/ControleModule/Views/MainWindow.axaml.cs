@@ -489,6 +489,8 @@ namespace ControleModule.Views
                     // если найден
                     else
                     {
+                        // The check goes back to the catalogue's schema bytes.
+                        isValidateAllXML_FromXSD = false;
                         FormInvokeService.SetEnabled(button4ValidateFile, true);
                         FormInvokeService.SetEnabled(TextBox4ChooseTestXsd, false);
                         FormInvokeService.SetEnabled(button4ChooseTestXsd, false);
@@ -735,7 +737,8 @@ namespace ControleModule.Views
             if (!string.IsNullOrEmpty(TextBox4ChooseTestXsd.Text))
             {
                 // The flag is set for any non-empty text. Emptying the box leaves both the flag
-                // and xsd_path as they were, so later runs keep using the path-based check.
+                // and xsd_path as they were; a report whose schema the catalogue has clears the
+                // flag, so its runs go back to the catalogue's schema.
                 isValidateAllXML_FromXSD = true;
                 xsd_path = TextBox4ChooseTestXsd.Text;
             }
