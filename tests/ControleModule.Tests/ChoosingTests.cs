@@ -1,11 +1,8 @@
 using System;
 using System.ComponentModel;
-using System.Data.SQLite;
 using System.IO;
 using System.Linq;
-using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
-using Avalonia.Interactivity;
 using ControleModule.Views;
 using Xunit;
 
@@ -19,8 +16,6 @@ namespace ControleModule.Tests
     {
         private static readonly string Dir = Directory.CreateTempSubdirectory("choosing").FullName;
 
-        private static void Click(Button button) => button.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-
         private static string Report(string name, string knd) =>
             WriteFile(name, $"<?xml version=\"1.0\" encoding=\"utf-8\"?><Файл ИдФайл=\"{name}\" ВерсФорм=\"5.01\">" +
                 $"<Документ КНД=\"{knd}\" Период=\"21\" ОтчетГод=\"2026\"/></Файл>");
@@ -32,26 +27,16 @@ namespace ControleModule.Tests
             return path;
         }
 
-        private static void Catalogue(string sql, params (string, string)[] values)
-        {
-            using var connection = new SQLiteConnection("Data Source=" + Path.Combine(AppContext.BaseDirectory, "App_Data/SchemasInfo.db"));
-            connection.Open();
-            using var command = new SQLiteCommand(sql, connection);
-            foreach (var (name, value) in values) command.Parameters.AddWithValue(name, value);
-            command.ExecuteNonQuery();
-        }
-
         [AvaloniaFact]
         public void ReportWithACatalogueRowFillsTheLabelsAndOneWithoutAsksForASchema()
         {
             string name = new string('Н', 90);
-            Catalogue("insert into SPPFD (KOD, NOMVER, SCHMXSD, NAIM, PERPRIM) values ('1151111', '5.01', 'NO_TEST_1', @naim, '')", ("@naim", name));
-            Catalogue("insert into SCHEMAS (NAIM, XSD) values ('NO_TEST_1', '<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"/>')");
+            TestApp.AddToCatalogue("1151111", "NO_TEST_1", name, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"/>");
             try
             {
                 var window = new MainWindow();
                 Picker.Files = new[] { Report("NO_TEST_1.xml", "1151111") };
-                Click(window.button4ChooseTestXml);
+                TestApp.Click(window.button4ChooseTestXml);
                 Assert.True(TestApp.Pump(() => window.label4KND.Content as string == "1151111"));
                 Assert.Equal(name.Substring(0, 76) + "...", window.label4Name.Text);
                 Assert.Equal("1 квартал", window.label4Period.Content);
@@ -62,7 +47,7 @@ namespace ControleModule.Tests
 
                 int before = TestApp.Opened.Count;
                 Picker.Files = new[] { Report("NO_TEST_2.xml", "1151112") };
-                Click(window.button4ChooseTestXml);
+                TestApp.Click(window.button4ChooseTestXml);
                 Assert.True(TestApp.Pump(() => TestApp.MessagesOpenedSince(before).Contains("Схема не найдена")));
                 Assert.Null(window.xsd);
                 Assert.True(window.button4ChooseTestXsd.IsEnabled);
@@ -70,15 +55,14 @@ namespace ControleModule.Tests
 
                 before = TestApp.Opened.Count;
                 Picker.Files = new[] { WriteFile("report.txt", "") };
-                Click(window.button4ChooseTestXml);
+                TestApp.Click(window.button4ChooseTestXml);
                 Assert.True(TestApp.Pump(() => TestApp.MessagesOpenedSince(before).Contains("Неверный формат файла.")));
                 Assert.EndsWith("NO_TEST_2.xml", window.TextBox4ChooseTestXml.Text);
             }
             finally
             {
                 Picker.Files = Array.Empty<string>();
-                Catalogue("delete from SPPFD where KOD = '1151111'");
-                Catalogue("delete from SCHEMAS where NAIM = 'NO_TEST_1'");
+                TestApp.RemoveFromCatalogue("1151111", "NO_TEST_1");
             }
         }
 
@@ -99,7 +83,7 @@ namespace ControleModule.Tests
                 {
                     int before = TestApp.Opened.Count;
                     Picker.Files = new[] { Path.Combine(Dir, xsd) };
-                    Click(window.button4ChooseTestXsd);
+                    TestApp.Click(window.button4ChooseTestXsd);
                     // The box's text is the schema used once its change has been handled.
                     Assert.True(TestApp.Pump(() => window.xsd_path == Path.Combine(Dir, xsd)));
                     Assert.Equal(Path.Combine(Dir, xsd), window.TextBox4ChooseTestXsd.Text);
@@ -108,7 +92,7 @@ namespace ControleModule.Tests
                 }
 
                 Picker.Files = new[] { Path.Combine(Dir, "schema.txt") };
-                Click(window.button4ChooseTestXsd);
+                TestApp.Click(window.button4ChooseTestXsd);
                 Assert.True(TestApp.Pump(() => window.TextBox4ChooseTestXsd.Text == ""));
             }
             finally
@@ -125,7 +109,7 @@ namespace ControleModule.Tests
             window.textBox4ChooseProtocol.Text = folder;
             try
             {
-                Click(window.button4OpenProtocolDir);
+                TestApp.Click(window.button4OpenProtocolDir);
             }
             catch (Exception e) when (e.GetBaseException() is Win32Exception)
             {

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -8,6 +10,7 @@ using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Controls.Platform;
 using Avalonia.Headless;
+using Avalonia.Interactivity;
 using Avalonia.Threading;
 using ControleModule;
 using ControleModule.Tests;
@@ -41,6 +44,32 @@ namespace ControleModule.Tests
                     .SetValue(b, new ClassicDesktopStyleApplicationLifetime()))
                 .AfterSetup(b => AvaloniaLocator.CurrentMutable.Bind<IStorageProviderFactory>().ToConstant(new Picker()));
         }
+
+        /// <summary>Runs one parameterised statement on the program's catalogue.</summary>
+        private static void Catalogue(string sql, params (string, string)[] values)
+        {
+            using var connection = new SQLiteConnection("Data Source=" + Path.Combine(AppContext.BaseDirectory, "App_Data/SchemasInfo.db"));
+            connection.Open();
+            using var command = new SQLiteCommand(sql, connection);
+            foreach (var (name, value) in values) command.Parameters.AddWithValue(name, value);
+            command.ExecuteNonQuery();
+        }
+
+        /// <summary>Files a schema's text under its name, for reports of the form knd, version 5.01.</summary>
+        public static void AddToCatalogue(string knd, string schema, string title, string xsd)
+        {
+            Catalogue("insert into SPPFD (KOD, NOMVER, SCHMXSD, NAIM, PERPRIM) values (@knd, @version, @schema, @title, @note)",
+                ("@knd", knd), ("@version", "5.01"), ("@schema", schema), ("@title", title), ("@note", ""));
+            Catalogue("insert into SCHEMAS (NAIM, XSD) values (@schema, @xsd)", ("@schema", schema), ("@xsd", xsd));
+        }
+
+        public static void RemoveFromCatalogue(string knd, string schema)
+        {
+            Catalogue("delete from SPPFD where KOD = @knd", ("@knd", knd));
+            Catalogue("delete from SCHEMAS where NAIM = @schema", ("@schema", schema));
+        }
+
+        public static void Click(Button button) => button.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
 
         /// <summary>Runs the UI thread's jobs until the condition holds or 10 s pass.</summary>
         public static bool Pump(Func<bool> condition)

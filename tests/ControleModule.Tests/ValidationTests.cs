@@ -4,13 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
-using Avalonia.Interactivity;
 using ControleModule.Views;
-using Mellano.ControlModule.Properties;
-using Mellano.ControlModule.Services;
-using Mellano.VSAX3.Contract.Xml.Schema;
 using Xunit;
 
 namespace ControleModule.Tests
@@ -21,8 +16,8 @@ namespace ControleModule.Tests
             "<?xml version=\"1.0\" encoding=\"windows-1251\"?>" +
             "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"Файл\"><xs:complexType><xs:sequence>" +
             "<xs:element name=\"Документ\"><xs:complexType><xs:sequence><xs:element name=\"Сумма\" type=\"xs:decimal\"/></xs:sequence>" +
-            "<xs:attribute name=\"ОтчетГод\" type=\"xs:gYear\"/></xs:complexType></xs:element>" +
-            "</xs:sequence></xs:complexType></xs:element></xs:schema>";
+            "<xs:attribute name=\"КНД\"/><xs:attribute name=\"ОтчетГод\" type=\"xs:gYear\"/></xs:complexType></xs:element>" +
+            "</xs:sequence><xs:attribute name=\"ВерсФорм\"/></xs:complexType></xs:element></xs:schema>";
 
         private static readonly string Dir = Directory.CreateTempSubdirectory("validation").FullName;
 
@@ -32,37 +27,59 @@ namespace ControleModule.Tests
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         }
 
-        private static string Report(string name, string year, string sum)
+        /// <summary>A report of the form knd with two errors against Schema: its year and its sum.</summary>
+        private static string Report(string name, string knd)
         {
             string path = Path.Combine(Dir, name + ".xml");
-            File.WriteAllText(path, $"<?xml version=\"1.0\" encoding=\"utf-8\"?><Файл><Документ ОтчетГод=\"{year}\"><Сумма>{sum}</Сумма></Документ></Файл>");
+            File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\"?><Файл ВерсФорм=\"5.01\">" +
+                $"<Документ КНД=\"{knd}\" ОтчетГод=\"двадцать\"><Сумма>сто</Сумма></Документ></Файл>");
             return path;
         }
 
-        /// <summary>Checks a report against the catalogue's schema bytes and writes both protocols, as the worker does.</summary>
-        private static (XElement xml, string html) Check(string report, string folder)
+        /// <summary>Runs the check as its button does and waits for the protocol in the panel.</summary>
+        private static string Validate(MainWindow window)
         {
-            string directories = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Resources.AppDataDir);
-            string name = Path.GetFileNameWithoutExtension(report);
-            IVResult result = ValidatingService.Validate(report, Encoding.GetEncoding(1251).GetBytes(Schema), EValidateType.VSAX3, 0, directories);
-            string uri = ProtocolService.WriteProtocolToHTML(result, folder, name, "Декларация");
-            ProtocolService.WriteProtocolToFile(result, folder, name, "Декларация");
-            return (XElement.Load(Path.Combine(folder, $"Protocol_{name}.xml")), File.ReadAllText(uri));
+            TestApp.Click(window.button4ValidateFile);
+            Assert.True(TestApp.Pump(() => !string.IsNullOrEmpty(window.webBrowser4Protocol.Text) && window.button4ValidateFile.IsEnabled));
+            return window.webBrowser4Protocol.Text;
         }
 
-        [Fact]
-        public void ProtocolCountsTheSchemaErrorsAndListsEachInTheHtml()
+        [AvaloniaFact]
+        public void ReportIsCheckedAgainstItsCatalogueSchemaEvenAfterASchemaChosenByHand()
         {
-            var (xml, html) = Check(Report("NO_ERR", "двадцать", "сто"), Dir);
-            Assert.Equal("2", xml.Attribute("КолОш").Value);
-            Assert.Equal(new[] { "/Файл/Документ/@ОтчетГод", "/Файл/Документ/Сумма" }, xml.Elements("СвПоОшибке").Select(e => e.Attribute("ПолОшЭл").Value));
-            Assert.Equal(new[] { "двадцать", "сто" }, xml.Elements("СвПоОшибке").Select(e => e.Attribute("ЗнЭлем").Value));
-            Assert.Equal(2, Regex.Matches(html, "<td>/Файл/Документ/").Count);
+            TestApp.AddToCatalogue("1151113", "NO_VALID_1", "Декларация", Schema);
+            string other = Path.Combine(Dir, "NO_DRUGOY_1.xsd");
+            File.WriteAllText(other, Schema.Replace("\"Файл\"", "\"Отчет\""), Encoding.GetEncoding(1251));
+            string folder = Path.Combine(Dir, "Проверка");
+            var window = new MainWindow();
+            window.textBox4ChooseProtocol.Text = folder;
+            try
+            {
+                // A report the catalogue lacks, checked against a schema chosen by hand.
+                Picker.Files = new[] { Report("NO_DRUGOY_0001", "1151114") };
+                TestApp.Click(window.button4ChooseTestXml);
+                Assert.True(TestApp.Pump(() => window.button4ChooseTestXsd.IsEnabled));
+                Picker.Files = new[] { other };
+                TestApp.Click(window.button4ChooseTestXsd);
+                Assert.True(TestApp.Pump(() => window.xsd_path == other));
+                Assert.Contains("The 'Файл' element is not declared", Validate(window));
 
-            (xml, html) = Check(Report("NO_OK", "2026", "100.50"), Dir);
-            Assert.Equal("0", xml.Attribute("КолОш").Value);
-            Assert.Empty(xml.Elements("СвПоОшибке"));
-            Assert.DoesNotContain("<td>/Файл", html);
+                // Then a report whose schema the catalogue has.
+                Picker.Files = new[] { Report("NO_VALID_0002", "1151113") };
+                TestApp.Click(window.button4ChooseTestXml);
+                Assert.True(TestApp.Pump(() => window.label4KND.Content as string == "1151113"));
+                string html = Validate(window);
+                var xml = XElement.Load(Path.Combine(folder, "Protocol_NO_VALID_0002.xml"));
+                Assert.Equal("2", xml.Attribute("КолОш").Value);
+                Assert.Equal(new[] { "/Файл/Документ/@ОтчетГод", "/Файл/Документ/Сумма" }, xml.Elements("СвПоОшибке").Select(e => e.Attribute("ПолОшЭл").Value));
+                Assert.Equal(new[] { "двадцать", "сто" }, xml.Elements("СвПоОшибке").Select(e => e.Attribute("ЗнЭлем").Value));
+                Assert.Equal(2, Regex.Matches(html, "<td>/Файл/Документ/").Count);
+            }
+            finally
+            {
+                Picker.Files = Array.Empty<string>();
+                TestApp.RemoveFromCatalogue("1151113", "NO_VALID_1");
+            }
         }
 
         [AvaloniaFact]
@@ -78,11 +95,8 @@ namespace ControleModule.Tests
             window.TextBox4ChooseTestXsd.Text = xsd;
             Assert.True(TestApp.Pump(() => window.xsd_path == xsd));
 
-            window.button4ValidateFile.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-            string html = Path.Combine(folder, "Protocol_Otchyot_bityy.html");
-            Assert.True(TestApp.Pump(() => !string.IsNullOrEmpty(window.webBrowser4Protocol.Text) && window.button4ValidateFile.IsEnabled));
-            Assert.Contains("Unexpected end of file", File.ReadAllText(html));
-            Assert.Contains("Unexpected end of file", window.webBrowser4Protocol.Text);
+            Assert.Contains("Unexpected end of file", Validate(window));
+            Assert.Contains("Unexpected end of file", File.ReadAllText(Path.Combine(folder, "Protocol_Otchyot_bityy.html")));
             Assert.True(File.Exists(Path.Combine(folder, "Протокол.xsl")));
             Assert.Equal("", window.TextBox4ChooseTestXsd.Text);
         }
