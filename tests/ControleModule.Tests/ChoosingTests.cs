@@ -15,6 +15,7 @@ namespace ControleModule.Tests
     public class ChoosingTests
     {
         private static readonly string Dir = Directory.CreateTempSubdirectory("choosing").FullName;
+        private static readonly string CatalogueFile = Path.Combine(AppContext.BaseDirectory, "App_Data/SchemasInfo.db");
 
         private static string Report(string name, string knd) =>
             WriteFile(name, $"<?xml version=\"1.0\" encoding=\"utf-8\"?><Файл ИдФайл=\"{name}\" ВерсФорм=\"5.01\">" +
@@ -58,10 +59,28 @@ namespace ControleModule.Tests
                 TestApp.Click(window.button4ChooseTestXml);
                 Assert.True(TestApp.Pump(() => TestApp.MessagesOpenedSince(before).Contains("Неверный формат файла.")));
                 Assert.EndsWith("NO_TEST_2.xml", window.TextBox4ChooseTestXml.Text);
+                Assert.EndsWith("NO_TEST_2.xml", window.xml);
+
+                // A report that is not well-formed is refused with the parser's message.
+                before = TestApp.Opened.Count;
+                Picker.Files = new[] { WriteFile("NO_TEST_3.xml", "<Файл>") };
+                TestApp.Click(window.button4ChooseTestXml);
+                Assert.True(TestApp.Pump(() => TestApp.MessagesOpenedSince(before).Any(m => m.Contains("Unexpected end of file"))));
+                Assert.EndsWith("NO_TEST_2.xml", window.xml);
+
+                // Without its catalogue the program asks for a schema by hand.
+                File.Move(CatalogueFile, CatalogueFile + ".aside");
+                before = TestApp.Opened.Count;
+                Picker.Files = new[] { Report("NO_TEST_1.xml", "1151111") };
+                TestApp.Click(window.button4ChooseTestXml);
+                Assert.True(TestApp.Pump(() => TestApp.MessagesOpenedSince(before).Contains("Схема не найдена")));
+                Assert.EndsWith("NO_TEST_1.xml", window.xml);
+                Assert.True(window.button4ChooseTestXsd.IsEnabled);
             }
             finally
             {
                 Picker.Files = Array.Empty<string>();
+                if (File.Exists(CatalogueFile + ".aside")) File.Move(CatalogueFile + ".aside", CatalogueFile, true);
                 TestApp.RemoveFromCatalogue("1151111", "NO_TEST_1");
             }
         }

@@ -501,12 +501,17 @@ namespace ControleModule.Views
             catch (FormatException ex)
             {
                 ((TextBox)textBox).Text = oldValue;
+                xml = oldValue;
                 MessageBoxManager
                 .GetMessageBoxStandard("Ошибка", ex.Message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen).ShowAsync();
             }
-            catch
+            catch (Exception ex)
             {
+                // A report that cannot be read is refused like one of the wrong format.
                 ((TextBox)textBox).Text = oldValue;
+                xml = oldValue;
+                MessageBoxManager
+                .GetMessageBoxStandard("Ошибка", ex.Message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen).ShowAsync();
             }
 
             // Настройка доступности кнопки проверки

@@ -111,7 +111,7 @@ namespace Mellano.ControlModule.BL.Services
                             command.CommandType = System.Data.CommandType.Text;
                             command.Parameters.AddWithValue("@knd", XmlSchemaKND);
                             command.Parameters.AddWithValue("@version", XmlReportVersion);
-                            var reader = command.ExecuteReader();
+                            using var reader = command.ExecuteReader();
                             while (reader.Read())
                             {
                                 _fileNames.Add(Convert.ToString(reader["SCHMXSD"]));
@@ -139,7 +139,7 @@ namespace Mellano.ControlModule.BL.Services
                                     "select XSD from SCHEMAS where NAIM = @name";
                                 command.CommandType = System.Data.CommandType.Text;
                                 command.Parameters.AddWithValue("@name", XmlSchemaName);
-                                var reader = command.ExecuteReader();
+                                using var reader = command.ExecuteReader();
                                 while (reader.Read())
                                 {
                                     _xsdList.Add(Convert.ToString(reader["XSD"]));
@@ -154,6 +154,11 @@ namespace Mellano.ControlModule.BL.Services
                     {
                         Console.WriteLine(((SqlCeError)sqlErr).Message);
                     }
+                }
+                catch (SQLiteException ex)
+                {
+                    // The catalogue cannot be read: the schema stays unfound.
+                    Console.WriteLine(ex.Message);
                 }
             }
 
