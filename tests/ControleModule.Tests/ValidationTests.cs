@@ -83,6 +83,18 @@ namespace ControleModule.Tests
         }
 
         [AvaloniaFact]
+        public void SchemaPathTypedByHandThatDoesNotExistIsReportedAndNothingRuns()
+        {
+            var window = new MainWindow();
+            window.xml = Report("NO_NET_0003", "1151115");
+            window.TextBox4ChooseTestXsd.Text = Path.Combine(Dir, "нет.xsd");
+            int before = TestApp.Opened.Count;
+            TestApp.Click(window.button4ValidateFile);
+            Assert.Contains(TestApp.MessagesOpenedSince(before), m => m.Contains("нет.xsd"));
+            Assert.Null(window.BackgroundWorker);
+        }
+
+        [AvaloniaFact]
         public void BrokenReportWithACyrillicNameGetsAProtocolWithTheParsersMessage()
         {
             string xsd = Path.Combine(Dir, "NO_TEST.xsd");

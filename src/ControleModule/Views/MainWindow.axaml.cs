@@ -221,7 +221,18 @@ namespace ControleModule.Views
             // database.
             schema = TextBox4ChooseTestXsd.Text;
             //если выбрали xsd 
-            if (!string.IsNullOrEmpty(schema)) { xsd = File.ReadAllBytes(schema); }
+            try
+            {
+                if (!string.IsNullOrEmpty(schema)) { xsd = File.ReadAllBytes(schema); }
+            }
+            catch (Exception exception)
+            {
+                // A schema file that cannot be read stops the run before it starts.
+                FormInvokeService.BackgroundThreadMessageBox(
+                    string.Format(Mellano.ControlModule.Properties.Resources.ValidationErrorMessagePattern, xml, exception.Message),
+                    Mellano.ControlModule.Properties.Resources.ApplicationErrorHeader, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error);
+                return;
+            }
             webBrowser4Protocol.Text = null;
             BackgroundWorker = new Thread(BackgroundValidateWorker);
             // A background thread does not keep the process alive when the window closes.
