@@ -94,6 +94,24 @@ namespace ControleModule.Tests
             Assert.Null(window.BackgroundWorker);
         }
 
+        [Fact]
+        public void EveryMessageOfOneCheckIsCollectedOnceEvenTheLast()
+        {
+            string xsd = Path.Combine(Dir, "ref.xsd");
+            File.WriteAllText(xsd, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"a\"><xs:complexType>" +
+                "<xs:attribute name=\"r\" type=\"xs:IDREF\"/><xs:attribute name=\"y\" type=\"xs:gYear\"/></xs:complexType></xs:element></xs:schema>");
+            string bad = Path.Combine(Dir, "bad.xml"), good = Path.Combine(Dir, "good.xml");
+            File.WriteAllText(bad, "<a r=\"missing\" y=\"x\" z=\"1\"/>");
+            File.WriteAllText(good, "<a/>");
+
+            // Two messages come from reading the element, the last from the end of the document.
+            string errors = Mellano.ControlModule.Services.ValidatingService.ValidateAllXML_FromXSD(xsd, bad);
+            Assert.Contains("'y'", errors);
+            Assert.Contains("'z'", errors);
+            Assert.Contains("'missing'", errors);
+            Assert.Equal("", Mellano.ControlModule.Services.ValidatingService.ValidateAllXML_FromXSD(xsd, good));
+        }
+
         [AvaloniaFact]
         public void BrokenReportWithACyrillicNameGetsAProtocolWithTheParsersMessage()
         {

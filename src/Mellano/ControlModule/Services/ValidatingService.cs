@@ -207,19 +207,21 @@ namespace Mellano.ControlModule.Services
             settings.ValidationType = ValidationType.Schema;
             settings.ValidationEventHandler += new ValidationEventHandler(booksSettingsValidationEventHandler);
 
-            XmlReader validatingReader = XmlReader.Create(XMLFileName, settings);
+            using XmlReader validatingReader = XmlReader.Create(XMLFileName, settings);
             string EndOfFile = "0";
             while (validatingReader.Read())
             {
-                // EndOfFile never changes from "0", so only the first two conditions decide. Only
-                // the most recent message is caught after each Read, so several events raised
-                // during one Read keep just the last.
+                // EndOfFile never changes from "0", so only the first two conditions decide. The
+                // handler appends, so every message raised during one Read is caught after it.
                 if (ValidationError != "" && ValidationError != null && EndOfFile == "0")
                 {
                     errors = errors + ValidationError;
                     ValidationError = "";
                 }
             }
+            // Messages raised by the last Read, which ends the loop.
+            errors = errors + ValidationError;
+            ValidationError = "";
             validatingReader.Close();
             return errors;
         }
@@ -227,7 +229,7 @@ namespace Mellano.ControlModule.Services
         public static void AllSerializeToXML<T>(T Response, XmlSerializerNamespaces Namespaces = null, string FileName = "D:\\projects\\2019-10-21 Схема c Include\\_КНД_1150058_20_V8_21_1_0_1_14_test_-без инклудов_12.xml")
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
-            TextWriter writer = new StreamWriter(FileName);
+            using TextWriter writer = new StreamWriter(FileName);
             serializer.Serialize(writer, Response, Namespaces);
             writer.Close();
         }
@@ -255,13 +257,13 @@ namespace Mellano.ControlModule.Services
             {
                 Console.Write("WARNING: ");
                 Console.WriteLine(e.Message);
-                ValidationError = e.Message;
+                ValidationError += e.Message;
             }
             else if (e.Severity == XmlSeverityType.Error)
             {
                 Console.Write("ERROR: ");
                 Console.WriteLine(e.Message);
-                ValidationError = e.Message;
+                ValidationError += e.Message;
             }
         }
         
