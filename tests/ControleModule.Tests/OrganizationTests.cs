@@ -39,6 +39,14 @@ namespace ControleModule.Tests
             Assert.Equal("Д-2026/15", next.OrganizationInfo.NomerDog);
             Assert.Equal("770101001", next.OrganizationInfo.KPP);
             Assert.Equal(new DateTime(2026, 3, 5), Convert.ToDateTime(next.OrganizationInfo.DataDog).Date);
+
+            // Saved without a date, the details are kept with none.
+            window = OpenWithValidDetails();
+            window.dgDate.SelectedDate = null;
+            window.SaveOrgButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+            OrgSettings.Default.Reload();
+            next.LoadOrganization();
+            Assert.Null(next.OrganizationInfo.DataDog);
         }
 
         [AvaloniaFact]

@@ -81,7 +81,7 @@ public partial class OrganizationWindow : Window
                 return;
             }
             // ИНН
-            if (Regex.IsMatch(INNTextBox.Text, "^[\\d+]{10,12}$", RegexOptions.IgnoreCase))
+            if (Regex.IsMatch(INNTextBox.Text, "^\\d{10,12}$", RegexOptions.IgnoreCase))
             {
                 vm.OrganizationInfo.INN = INNTextBox.Text;
             }
@@ -115,8 +115,9 @@ public partial class OrganizationWindow : Window
             vm.OrganizationInfo.FIORuk = FIORukTextBox.Text;
             vm.OrganizationInfo.DolRuk = DolRukTextBox.Text;
             // The date is stored as text in the current culture's format and read back by
-            // Convert.ToDateTime in LoadOrg, so both sides rely on the same culture.
-            vm.OrganizationInfo.DataDog = dgDate.SelectedDate.Value.ToString();
+            // Convert.ToDateTime in LoadOrg, so both sides rely on the same culture. No date is
+            // stored as null, which LoadOrg shows as today's date.
+            vm.OrganizationInfo.DataDog = dgDate.SelectedDate?.ToString();
             vm.OrganizationInfo.FIOKontLica = FIOKontLicaTextBox.Text;
             vm.OrganizationInfo.TelefonKontLica = TelefonKontLicaTextBox.Text;
             vm.OrganizationInfo.ElAddressKontLica = ElAddressKontLicaTextBox.Text;
