@@ -509,16 +509,9 @@ namespace ControleModule.Views
                     }
                 }
             }
-            catch (FormatException ex)
-            {
-                ((TextBox)textBox).Text = oldValue;
-                xml = oldValue;
-                MessageBoxManager
-                .GetMessageBoxStandard("Ошибка", ex.Message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen).ShowAsync();
-            }
             catch (Exception ex)
             {
-                // A report that cannot be read is refused like one of the wrong format.
+                // A report of the wrong format, or one that cannot be read, is refused.
                 ((TextBox)textBox).Text = oldValue;
                 xml = oldValue;
                 MessageBoxManager
