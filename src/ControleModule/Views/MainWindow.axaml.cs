@@ -89,7 +89,7 @@ namespace ControleModule.Views
         /// </summary>
         /// <param name="sender">Источник</param>
         /// <param name="e">Аргументы события</param>
-        private async void Loaded(object sender, RoutedEventArgs e)
+        private async void Window_Loaded(object sender, RoutedEventArgs e)
         {
             // Everything stays locked until the licence passes; only a valid key calls
             // Block(true). Opening RegisterWindow does not unlock this window.
@@ -662,7 +662,7 @@ namespace ControleModule.Views
         {
             await OpenFileDialog(TextBox4ChooseTestXsd, Mellano.ControlModule.Properties.Resources.XsdFilesFilter);
             // The prefix check runs only after the dialog has set the new path.
-            CkeckXsdPrefix();
+            CheckXsdPrefix();
         }//
 
         /// <summary>
@@ -692,7 +692,7 @@ namespace ControleModule.Views
         /// <summary>
         /// Проверка Формата
         /// </summary>
-        private void CkeckXsdPrefix()
+        private void CheckXsdPrefix()
         {
             if (string.IsNullOrEmpty(TextBox4ChooseTestXsd.Text))
             {
@@ -784,8 +784,8 @@ namespace ControleModule.Views
         /// </summary>
         private void OrganizationClick(object sender, RoutedEventArgs e)
         {
-            OrganizationWindow registerWindow = new OrganizationWindow();
-            registerWindow.Show();
+            OrganizationWindow organizationWindow = new OrganizationWindow();
+            organizationWindow.Show();
         }//
 
         /// <summary>
