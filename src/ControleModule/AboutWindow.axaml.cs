@@ -2,18 +2,19 @@ using Avalonia.Controls;
 using Avalonia.Input;
 using System.Diagnostics;
 using Avalonia.Markup.Xaml;
+using Mellano.ControlModule.Properties;
 
 namespace ControleModule;
 
 public class AboutWindow : Window
 {
-    internal Label label5;
+    internal Label VersionLabel;
     internal TextBlock LinkTextBlock;
 
     public AboutWindow()
     {
         InitializeComponent();
-        label5.Content = "4.31";
+        VersionLabel.Content = AssemblyInfoHelper.AssemblyVersion;
     }
 
     private void LinkTextBlockClick(object sender, PointerPressedEventArgs e)
@@ -30,7 +31,7 @@ public class AboutWindow : Window
             AvaloniaXamlLoader.Load(this);
         }
 
-        label5 = this.FindNameScope()?.Find<Label?>("label5");
+        VersionLabel = this.FindNameScope()?.Find<Label?>("VersionLabel");
         LinkTextBlock = this.FindNameScope()?.Find<TextBlock?>("LinkTextBlock");
     }
 }

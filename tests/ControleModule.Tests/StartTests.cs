@@ -21,7 +21,7 @@ namespace ControleModule.Tests
         {
             var about = new AboutWindow();
             about.Show();
-            Assert.Equal("4.31", about.label5.Content);
+            Assert.Equal("4.31", about.VersionLabel.Content);
         }
     }
 }

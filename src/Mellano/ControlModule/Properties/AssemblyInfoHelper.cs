@@ -1,7 +1,8 @@
 namespace Mellano.ControlModule.Properties
 {
     /// <summary>
-    /// Version values for the assembly. They should match the "4.31" written into the reports.
+    /// Version values for the assembly. AssemblyVersion is also the version written into the
+    /// reports, shown in the About window and compared with an update's.
     /// </summary>
     internal class AssemblyInfoHelper
     {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml;
+using Mellano.ControlModule.Properties;
 
 namespace Mellano.ControlModule.Services.Protocol
 {
@@ -32,7 +33,7 @@ namespace Mellano.ControlModule.Services.Protocol
 				xmlWriter.WriteProcessingInstruction("xml-stylesheet", "type=\"text/xsl\" href=\"Протокол.xsl\"");
 				xmlWriter.WriteStartElement("Файл");
 				xmlWriter.WriteAttributeString("НаимПрог", "Налогоплательщик контроль");
-				xmlWriter.WriteAttributeString("ВерсПрог", "4.31");
+				xmlWriter.WriteAttributeString("ВерсПрог", AssemblyInfoHelper.AssemblyVersion);
 				// The time is written in the current culture format, so the text differs between
 				// machines.
 				xmlWriter.WriteAttributeString("ДатаВремя", now.ToLocalTime().ToString());
@@ -86,7 +87,7 @@ namespace Mellano.ControlModule.Services.Protocol
 				xmlWriter.WriteProcessingInstruction("xml-stylesheet", "type=\"text/xsl\" href=\"Протокол.xsl\"");
 				xmlWriter.WriteStartElement("Файл");
 				xmlWriter.WriteAttributeString("НаимПрог", "Налогоплательщик контроль");
-				xmlWriter.WriteAttributeString("ВерсПрог", "4.31");
+				xmlWriter.WriteAttributeString("ВерсПрог", AssemblyInfoHelper.AssemblyVersion);
 				xmlWriter.WriteAttributeString("ДатаВремя", now.ToLocalTime().ToString());
 				xmlWriter.WriteAttributeString("ИмяОбрабФайла", sXmlFileName);
 				xmlWriter.WriteAttributeString("ТипОбрабФайла", sXmlType);
