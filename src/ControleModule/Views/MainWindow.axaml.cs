@@ -68,7 +68,7 @@ namespace ControleModule.Views
             formBackgroundWorker = new BackgroundWorker();
             // Registers the legacy Windows code pages, which .NET Core lacks by default. This must
             // happen before any such encoding is read.
-            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             formBackgroundWorker.DoWork += formBackgroundWorker_DoWork;
             formBackgroundWorker.RunWorkerAsync();
             //form load
@@ -265,9 +265,9 @@ namespace ControleModule.Views
             Dispatcher.UIThread.Invoke(() =>
             {
                 // The protocol folder is created before anything is written to it.
-                if (!System.IO.Directory.Exists(textBox4ChooseProtocol.Text))
+                if (!Directory.Exists(textBox4ChooseProtocol.Text))
                 {
-                    System.IO.Directory.CreateDirectory(textBox4ChooseProtocol.Text);
+                    Directory.CreateDirectory(textBox4ChooseProtocol.Text);
                 }
             });
         }//
@@ -340,17 +340,17 @@ namespace ControleModule.Views
 
                 // Writing and showing the protocol runs on the UI thread because it reads
                 // label4Name and sets the HTML panel.
-                global::Avalonia.Threading.Dispatcher.UIThread.Invoke(() =>
+                Dispatcher.UIThread.Invoke(() =>
                 {
                     // Получение протокола
-                    string uri = ProtocolService.WriteProtocolToHTML(result, protocol, xmlName, label4Name.Text.ToString());
+                    string uri = ProtocolService.WriteProtocolToHTML(result, protocol, xmlName, label4Name.Text);
                     webBrowser4Protocol.Text = GetProtocolData(uri);
                     // печать протокола
                     ProtocolService.WriteProtocolToFile(
                         result,
                         protocol,
                         Path.GetFileNameWithoutExtension(xml),
-                        label4Name.Text.ToString());
+                        label4Name.Text);
                     AfterValidatingSettings();
                 });
                 return;
@@ -364,7 +364,7 @@ namespace ControleModule.Views
                         error.Message,
                         protocol,
                         xmlName,
-                        label4Name.Text.ToString());
+                        label4Name.Text);
                     AfterValidatingSettings();
                 });
                 
@@ -373,13 +373,13 @@ namespace ControleModule.Views
                 Dispatcher.UIThread.Invoke(() => webBrowser4Protocol.Text = GetProtocolData(uri));
 
             }
-            catch (System.Exception exception)
+            catch (Exception exception)
             {
                 FormInvokeService.BackgroundThreadMessageBox(
                     string.Format(Mellano.ControlModule.Properties.Resources.ValidationErrorMessagePattern, xml, exception.Message),
-                    Mellano.ControlModule.Properties.Resources.ApplicationErrorHeader, MsBox.Avalonia.Enums.ButtonEnum.Ok,
+                    Mellano.ControlModule.Properties.Resources.ApplicationErrorHeader, ButtonEnum.Ok,
                     MsBox.Avalonia.Enums.Icon.Error);
-                global::Avalonia.Threading.Dispatcher.UIThread.Invoke(() =>
+                Dispatcher.UIThread.Invoke(() =>
                 {
                     button4PrintProtocol.IsEnabled = false;
                 });
@@ -538,7 +538,7 @@ namespace ControleModule.Views
                 GC.Collect();
             }
             // Exit ends the whole process, closing any other open windows as well.
-            System.Environment.Exit(0);
+            Environment.Exit(0);
 
 
         }//
@@ -577,9 +577,9 @@ namespace ControleModule.Views
             // example, "C:\\P" becomes "C:\\P\\", and that gives "C:\\P".
             string directory = Path.GetDirectoryName(textBox4ChooseProtocol.Text + Path.DirectorySeparatorChar);
 
-            if (!System.IO.Directory.Exists(directory))
+            if (!Directory.Exists(directory))
             {
-                System.IO.Directory.CreateDirectory(directory);
+                Directory.CreateDirectory(directory);
             }
             if (directory != null)
             {
@@ -622,15 +622,15 @@ namespace ControleModule.Views
             try
             {
                 string URI = Mellano.ControlModule.Properties.UpdateSettings.Default.VersionFileUri;
-                System.Xml.XmlDocument xml = new System.Xml.XmlDocument(); ;
-                xml.Load(URI);
-                Version fileVersion = new Version(xml.GetElementsByTagName("VSAX3")[0].InnerText); // Тут указываем в какой ноде указана версия
-                Version curVersion = new Version("4.31");
-                string UpdateUri = xml.GetElementsByTagName("URI")[0].InnerText; // Тут указываем в какой ноде указано обновление
+                XmlDocument versionFile = new XmlDocument();
+                versionFile.Load(URI);
+                Version fileVersion = new Version(versionFile.GetElementsByTagName("VSAX3")[0].InnerText); // Тут указываем в какой ноде указана версия
+                Version curVersion = new Version(AssemblyInfoHelper.AssemblyVersion);
+                string UpdateUri = versionFile.GetElementsByTagName("URI")[0].InnerText; // Тут указываем в какой ноде указано обновление
                 // The update address has to answer a request before the offer is made.
                 if (!string.IsNullOrWhiteSpace(WebRequest.Create(new Uri(UpdateUri)).GetResponse().ResponseUri.ToString()))
                 {
-                    string UpdateMd5 = xml.GetElementsByTagName("MD5")[0].InnerText; // Тут указываем в какой ноде указано хеш сумма 
+                    string UpdateMd5 = versionFile.GetElementsByTagName("MD5")[0].InnerText; // Тут указываем в какой ноде указано хеш сумма 
                     if (curVersion < fileVersion)
                         if (FormInvokeService.UpdateMessageBox(
                                 Mellano.ControlModule.Properties.Resources.Update,
