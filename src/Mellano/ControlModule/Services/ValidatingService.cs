@@ -205,15 +205,13 @@ namespace Mellano.ControlModule.Services
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.Schemas.Add(null, XSDFileName);
             settings.ValidationType = ValidationType.Schema;
-            settings.ValidationEventHandler += new ValidationEventHandler(booksSettingsValidationEventHandler);
+            settings.ValidationEventHandler += new ValidationEventHandler(SettingsValidationEventHandler);
 
             using XmlReader validatingReader = XmlReader.Create(XMLFileName, settings);
-            string EndOfFile = "0";
             while (validatingReader.Read())
             {
-                // EndOfFile never changes from "0", so only the first two conditions decide. The
-                // handler appends, so every message raised during one Read is caught after it.
-                if (ValidationError != "" && ValidationError != null && EndOfFile == "0")
+                // The handler appends, so every message raised during one Read is caught after it.
+                if (ValidationError != "" && ValidationError != null)
                 {
                     errors = errors + ValidationError;
                     ValidationError = "";
@@ -251,7 +249,7 @@ namespace Mellano.ControlModule.Services
         }
         
         // Display any validation errors.
-        private static void booksSettingsValidationEventHandler(object sender, ValidationEventArgs e)
+        private static void SettingsValidationEventHandler(object sender, ValidationEventArgs e)
         {
             if (e.Severity == XmlSeverityType.Warning)
             {
