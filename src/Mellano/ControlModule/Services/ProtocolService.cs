@@ -13,11 +13,11 @@ namespace Mellano.ControlModule.Services
 		{
 			// The output file name comes from the ProtocolPattern resource with the input name
 			// filled in. An existing file of that name is overwritten.
-			string text = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolPattern, inputname);
-			string path2 = Path.Combine(path, text);
+			string fileName = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolPattern, inputname);
+			string protocolPath = Path.Combine(path, fileName);
 			using (MemoryStream memoryStream = VProtocolGenerator.CreateVProtocolFrom(result, inputname, System.Text.Encoding.UTF8, sXmlType))
 			{
-				using (FileStream fileStream = new FileStream(path2, FileMode.Create, FileAccess.Write))
+				using (FileStream fileStream = new FileStream(protocolPath, FileMode.Create, FileAccess.Write))
 				{
 					memoryStream.CopyTo(fileStream);
 				}
@@ -29,11 +29,11 @@ namespace Mellano.ControlModule.Services
 		/// </summary>
 		public static void WriteProtocolToFile(string result, string path, string inputname, string sXmlType)
 		{
-			string text = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolPattern, inputname);
-			string path2 = Path.Combine(path, text);
+			string fileName = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolPattern, inputname);
+			string protocolPath = Path.Combine(path, fileName);
 			using (MemoryStream memoryStream = VProtocolGenerator.CreateVProtocolFrom(result, inputname, System.Text.Encoding.UTF8, sXmlType))
 			{
-				using (FileStream fileStream = new FileStream(path2, FileMode.Create, FileAccess.Write))
+				using (FileStream fileStream = new FileStream(protocolPath, FileMode.Create, FileAccess.Write))
 				{
 					memoryStream.CopyTo(fileStream);
 				}
@@ -48,25 +48,25 @@ namespace Mellano.ControlModule.Services
         {
             // The input name is transliterated before it goes into the HTML file name, while the
             // XML report file keeps the name as given.
-            string text = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolHTMLPattern, Translit.TranslitFileName(inputName));
-            string path2 = Path.Combine(path, text);
-            MemoryStream _stream2 = new MemoryStream();
+            string fileName = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolHTMLPattern, Translit.TranslitFileName(inputName));
+            string protocolPath = Path.Combine(path, fileName);
+            MemoryStream htmlStream;
             using (MemoryStream xslFileStream = new MemoryStream(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Content/Протокол.xsl"))))
             {
                 using (MemoryStream vProtocolStream = VProtocolGenerator.CreateVProtocolFrom(result, inputName, System.Text.Encoding.UTF8, sXmlType))
                 {
-                    _stream2 = TransformService.Transform(vProtocolStream, xslFileStream, new XsltSettings());
+                    htmlStream = TransformService.Transform(vProtocolStream, xslFileStream, new XsltSettings());
                 }
             }
             // The transform result is rewound before copying, otherwise CopyTo would start at its
             // end and write nothing.
-            _stream2.Position = 0;
-            using (FileStream fileStream = new FileStream(path2, FileMode.Create, FileAccess.Write))
+            htmlStream.Position = 0;
+            using (FileStream fileStream = new FileStream(protocolPath, FileMode.Create, FileAccess.Write))
             {
-                _stream2.CopyTo(fileStream);
+                htmlStream.CopyTo(fileStream);
             }
 
-            return path2;
+            return protocolPath;
         }
 
         /// <summary>
@@ -75,20 +75,20 @@ namespace Mellano.ControlModule.Services
         /// </summary>
         public static string WriteProtocolToHTML(string result, string path,string inputName,string xslName)
         {
-            string text = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolHTMLPattern, Translit.TranslitFileName(inputName));
-            string path2 = Path.Combine(path, text);
-            MemoryStream _stream2 = new MemoryStream();
+            string fileName = string.Format(Mellano.ControlModule.Properties.Resources.ProtocolHTMLPattern, Translit.TranslitFileName(inputName));
+            string protocolPath = Path.Combine(path, fileName);
+            MemoryStream htmlStream;
             using (MemoryStream xslFileStream = new MemoryStream(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xslName ))))
             {
                 using (MemoryStream vProtocolStream = new MemoryStream(File.ReadAllBytes(result)))
                 {
-                    _stream2 = TransformService.Transform(vProtocolStream, xslFileStream, new XsltSettings());
+                    htmlStream = TransformService.Transform(vProtocolStream, xslFileStream, new XsltSettings());
                 }
             }
-            _stream2.Position = 0;
-            using (FileStream fileStream = new FileStream(path2, FileMode.Create, FileAccess.Write))
+            htmlStream.Position = 0;
+            using (FileStream fileStream = new FileStream(protocolPath, FileMode.Create, FileAccess.Write))
             {
-                _stream2.CopyTo(fileStream);
+                htmlStream.CopyTo(fileStream);
             }
             // The source report is removed only after the HTML file is complete, so a failed
             // transform leaves it in place.
@@ -97,7 +97,7 @@ namespace Mellano.ControlModule.Services
                 File.Delete(result);
             }
 
-            return path2;
+            return protocolPath;
         }
     }
 }
