@@ -60,7 +60,7 @@ public partial class OrganizationWindow : Window
             var msgEmptyForm =
                 MessageBoxManager.GetMessageBoxStandard("Просьба!", "Пожалуйста, заполните название организации, ИНН и номер договора.\r\n",
                     ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen);
-            var resultEmptyForm = msgEmptyForm.ShowAsync();
+            msgEmptyForm.ShowAsync();
         }
         else
         {
@@ -73,11 +73,11 @@ public partial class OrganizationWindow : Window
             }
             else
             {
-                var companyEname =
+                var nameError =
                     MessageBoxManager.GetMessageBoxStandard("Просьба!",
                         "Пожалуйста, укажите верое название организации.\r\n", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error,
                         windowStartupLocation: WindowStartupLocation.CenterScreen);
-                var companyResult = companyEname.ShowAsync();
+                nameError.ShowAsync();
                 return;
             }
             // ИНН
@@ -91,7 +91,7 @@ public partial class OrganizationWindow : Window
                     MessageBoxManager.GetMessageBoxStandard("Просьба!",
                         "Пожалуйста, укажите верный ИНН.\r\n", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error,
                         windowStartupLocation: WindowStartupLocation.CenterScreen);
-                var innResult = innError.ShowAsync();
+                innError.ShowAsync();
                 return;
             }
             // Номер договора
@@ -101,11 +101,11 @@ public partial class OrganizationWindow : Window
             }
             else
             {
-                var dogEname =
+                var contractError =
                     MessageBoxManager.GetMessageBoxStandard("Просьба!",
                         "Пожалуйста, укажите верный номер договора.\r\n", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error,
                         windowStartupLocation: WindowStartupLocation.CenterScreen);
-                var dogResult = dogEname.ShowAsync();
+                contractError.ShowAsync();
                 return;
             }
             // Остальные поля
