@@ -63,7 +63,7 @@ public partial class UpdateWindow : Window
     {
         try
         {
-            if (Checksumm(tempPath, MD5))
+            if (Checksum(tempPath, MD5))
             {
                 string args = $"ControlModule \"{tempPath}\"";
                 Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Mellano.ControlModule.Properties.Resources.UpdaterName), args);
@@ -84,7 +84,7 @@ public partial class UpdateWindow : Window
         }
     }
 
-    private bool Checksumm(string filename, string summ)
+    private bool Checksum(string filename, string md5)
     {
         using (var stream = File.OpenRead(filename))
         {
@@ -92,9 +92,7 @@ public partial class UpdateWindow : Window
             byte[] data = new byte[stream.Length];
             stream.Read(data, 0, (int)stream.Length);
 
-            return BitConverter.ToString(crypto.ComputeHash(data)).Replace("-", string.Empty) == summ.ToUpper()
-                ? true
-                : false;
+            return BitConverter.ToString(crypto.ComputeHash(data)).Replace("-", string.Empty) == md5.ToUpper();
         }
     }
 }
