@@ -97,7 +97,7 @@ namespace Mellano.ControlModule.BL.Services
                     // The database path is resolved against the application base directory and not
                     // against SchemasPath.
                     string conn =
-                        $"{"" + $"Data Source={System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data/SchemasInfo.db")}"}";
+                        $"Data Source={Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data/SchemasInfo.db")}";
                     using (SQLiteConnection connection =
                             new SQLiteConnection(conn))
                     {
