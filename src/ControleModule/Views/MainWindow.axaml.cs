@@ -421,7 +421,7 @@ namespace ControleModule.Views
         /// <param name="textBox">textbox</param>
         /// <param name="filter">формат</param>
         /// <param name="multi">Несколько</param>
-        private async Task<string[]?> OpenXmlFileDialogAsync(Control textBox, string filter, bool multi = false)
+        private async Task<string[]?> OpenXmlFileDialogAsync(TextBox textBox, string filter, bool multi = false)
         {
             OpenFileDialog dialog = new OpenFileDialog();
             // The filter string holds pairs: a name, then an extension. For example, "Files|*.x"
@@ -439,15 +439,15 @@ namespace ControleModule.Views
             if (dialogResult == null) return null;
             // Only the first selected file is used; with none, the previous path stays.
             xml = dialogResult.FirstOrDefault() ?? xml;
-            ((TextBox)textBox).Text = xml;
+            textBox.Text = xml;
 
             return dialogResult;
         }//
 
-        private async void OpenXmlFileDialog(Control textBox, string filter, bool multi = false)
+        private async void OpenXmlFileDialog(TextBox textBox, string filter, bool multi = false)
         {
             // Kept so the box can be restored when the new file is rejected.
-            string oldValue = ((TextBox)textBox).Text;
+            string oldValue = textBox.Text;
 
             // форматирование
             await OpenXmlFileDialogAsync(textBox, filter, multi);
@@ -455,13 +455,13 @@ namespace ControleModule.Views
             try
             {
                 // The comparison is case-sensitive, so a file ending in ".XML" is rejected.
-                if (Path.GetExtension(((TextBox)textBox).Text) != ".xml")
+                if (Path.GetExtension(textBox.Text) != ".xml")
                 {
                     throw new FormatException("Неверный формат файла.");
                 }
 
                 // если новый файл отличается от предыдущего
-                if (!string.Equals(((TextBox)textBox).Text, oldValue))
+                if (!string.Equals(textBox.Text, oldValue))
                 {
                     webBrowser4Protocol.Text = null;
                     button4PrintProtocol.IsEnabled = false;
@@ -512,14 +512,14 @@ namespace ControleModule.Views
             catch (Exception ex)
             {
                 // A report of the wrong format, or one that cannot be read, is refused.
-                ((TextBox)textBox).Text = oldValue;
+                textBox.Text = oldValue;
                 xml = oldValue;
                 MessageBoxManager
                 .GetMessageBoxStandard("Ошибка", ex.Message, ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen).ShowAsync();
             }
 
             // Настройка доступности кнопки проверки
-            if (string.IsNullOrEmpty(((TextBox)textBox).Text))
+            if (string.IsNullOrEmpty(textBox.Text))
             {
                 button4ValidateFile.IsEnabled = false;
             }
@@ -670,7 +670,7 @@ namespace ControleModule.Views
         /// </summary>
         /// <param name="textBox"></param>
         /// <param name="filter"></param>
-        private static async Task OpenFileDialog(Control textBox, string filter)
+        private static async Task OpenFileDialog(TextBox textBox, string filter)
         {
             OpenFileDialog dialog = new OpenFileDialog();
             var substrings = filter.Split('|');
@@ -685,7 +685,7 @@ namespace ControleModule.Views
 
             if (result != null)
             {
-                ((TextBox)textBox).Text = result.FirstOrDefault();
+                textBox.Text = result.FirstOrDefault();
             }
         }//
 
