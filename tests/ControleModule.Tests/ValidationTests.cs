@@ -91,7 +91,7 @@ namespace ControleModule.Tests
             int before = TestApp.Opened.Count;
             TestApp.Click(window.button4ValidateFile);
             Assert.Contains(TestApp.MessagesOpenedSince(before), m => m.Contains("нет.xsd"));
-            Assert.Null(window.BackgroundWorker);
+            Assert.Null(window.ValidationThread);
         }
 
         [Fact]

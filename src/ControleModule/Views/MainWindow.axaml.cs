@@ -48,7 +48,7 @@ namespace ControleModule.Views
         public static bool Finish = false;
         public static bool isValidateAllXML_FromXSD = false;
 
-        internal Thread BackgroundWorker;
+        internal Thread ValidationThread;
         internal string xml;
         internal string schema;
         internal byte[] xsd;
@@ -197,9 +197,9 @@ namespace ControleModule.Views
         [Obsolete]
         private void button4ValidateFile_Click(object sender, RoutedEventArgs e)
         {
-            if (BackgroundWorker != null)
+            if (ValidationThread != null)
             {
-                BackgroundWorker = null;
+                ValidationThread = null;
                 GC.Collect();
             }
 
@@ -234,10 +234,10 @@ namespace ControleModule.Views
                 return;
             }
             webBrowser4Protocol.Text = null;
-            BackgroundWorker = new Thread(BackgroundValidateWorker);
+            ValidationThread = new Thread(BackgroundValidateWorker);
             // A background thread does not keep the process alive when the window closes.
-            BackgroundWorker.IsBackground = true;
-            BackgroundWorker.Start();
+            ValidationThread.IsBackground = true;
+            ValidationThread.Start();
         }//
 
         private void BeforeValidatingFormSettings()
@@ -532,9 +532,9 @@ namespace ControleModule.Views
         private void MainForm_FormClosed(object sender, EventArgs e)
         {
             // убирание памяти, на выколючение
-            if (BackgroundWorker != null)
+            if (ValidationThread != null)
             {
-                BackgroundWorker = null;
+                ValidationThread = null;
                 GC.Collect();
             }
             // Exit ends the whole process, closing any other open windows as well.
